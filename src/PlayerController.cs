@@ -118,6 +118,7 @@ public class PlayerController : MonoBehaviour
 				// Index 0 is the player score and 1 the enemy score, matching the order passed to
 				// saveData.
 				PlayerPrefs.SetInt("scoreOfPlayer", int.Parse((string)scores[0]));
+				ballController.playerScore = int.Parse((string)scores[0]);
 				ballController.enemyScore = int.Parse((string)scores[1]);
 				
 				isSaving = true;

@@ -238,7 +238,7 @@ public class SaveLoadController : MonoBehaviour {
 			((MySqlConnection)deleteConnection).Open();
 			MySqlCommand mysqlCommand = null;
 			string query = "delete from pongplayerdatabase.positions where playerName = ?playername";
-			mysqlCommand = new MySqlCommand(query, (MySqlConnection)connection);
+			mysqlCommand = new MySqlCommand(query, (MySqlConnection)deleteConnection);
 			mysqlCommand.Parameters.AddWithValue("?playername", playername);
 			// Deletes every row with this name, not just one.
 			mysqlCommand.ExecuteNonQuery();
