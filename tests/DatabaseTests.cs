@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using MySql.Data.MySqlClient;
 using UnityEngine;
 using Xunit;
@@ -37,25 +36,6 @@ public class DatabaseTests
 				}
 		}
 		return rows;
-	}
-
-	/// <summary>
-	/// Runs the action and returns what it printed, Debug.Log included.
-	/// </summary>
-	static string Logged(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return output.ToString();
 	}
 
 	void PressV()
@@ -121,7 +101,7 @@ public class DatabaseTests
 	{
 		Rows("delete from positions where playerName = ?name", "Nobody");
 		SaveLoadController saveLoad = new SaveLoadController();
-		string log = Logged(() =>
+		string log = GameTests.Logged(() =>
 		{
 			Assert.Null(saveLoad.getPlayerPosition("Nobody"));
 			Assert.Null(saveLoad.getEnemyPosition("Nobody"));
@@ -135,9 +115,9 @@ public class DatabaseTests
 		{
 			PlayerPrefs.SetString("nameOfPlayer", "Nobody");
 			host.Load(1);
-			log = Logged(PressV);
+			log = GameTests.Logged(PressV);
 			Assert.Contains("positions' doesn't exist", log);
-			log = Logged(() => { host.Load(2); host.Frame(); });
+			log = GameTests.Logged(() => { host.Load(2); host.Frame(); });
 			Assert.Contains("players' doesn't exist", log);
 			Assert.Contains("Game Over", GUI.shown);
 			Assert.Equal("Leaderboard", GUI.shown[GUI.shown.Count - 1]);

@@ -16,23 +16,31 @@ public class GameTests
 	}
 
 	/// <summary>
-	/// Runs the program on the given input and returns what it printed.
+	/// Runs the action and returns what it printed, Debug.Log included.
 	/// </summary>
-	public static string Play(string input)
+	public static string Logged(Action action)
 	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
-		Console.SetIn(new StringReader(input));
 		Console.SetOut(output);
 		try
 		{
-			Host.Main();
+			action();
 		}
 		finally
 		{
 			Console.SetOut(console);
 		}
 		return output.ToString();
+	}
+
+	/// <summary>
+	/// Runs the program on the given input and returns what it printed.
+	/// </summary>
+	public static string Play(string input)
+	{
+		Console.SetIn(new StringReader(input));
+		return Logged(Host.Main);
 	}
 
 	static Vector3 Position(string tag) { return GameObject.FindGameObjectWithTag(tag).transform.position; }
