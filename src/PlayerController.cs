@@ -63,7 +63,7 @@ public class PlayerController : MonoBehaviour
 		
 		
 		
-		// V alternates between saving and restoring, switching only after a branch runs.
+		// V alternates between saving and restoring, switching only after a branch succeeds.
 		if (Input.GetKeyDown(KeyCode.V))
 		{
 			
@@ -75,8 +75,8 @@ public class PlayerController : MonoBehaviour
 			{
 				// Saves under the stored player name; positions are passed by neither this call
 				// nor the restore calls.
-				saveLoadController.saveData(PlayerPrefs.GetString("nameOfPlayer"), PlayerPrefs.GetInt("scoreOfPlayer"), ballController.enemyScore);
-				isSaving = false;
+				if (saveLoadController.saveData(PlayerPrefs.GetString("nameOfPlayer"), PlayerPrefs.GetInt("scoreOfPlayer"), ballController.enemyScore))
+					isSaving = false;
 			}
 			else
 			{
@@ -92,6 +92,9 @@ public class PlayerController : MonoBehaviour
 				enemyVector = saveLoadController.getEnemyPosition(PlayerPrefs.GetString("nameOfPlayer"));
 				ballVector = saveLoadController.getBallPosition(PlayerPrefs.GetString("nameOfPlayer"));
 				scores = saveLoadController.getScoresFromDB(PlayerPrefs.GetString("nameOfPlayer"));
+				// A failed lookup or a missing saved row leaves nothing to restore.
+				if (playerVector == null || enemyVector == null || ballVector == null || scores == null || scores.Count == 0)
+					return;
 				
 				
 				GameObject playerPaddle = GameObject.FindGameObjectWithTag("Player").gameObject;

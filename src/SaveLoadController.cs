@@ -5,8 +5,9 @@ using System;
 using Array = UnityScript.Lang.Array;
 
 /// <summary>
-/// Every method opens its own MySqlConnection to the local pongplayerdatabase and reports failures
-/// only through Debug.Log, so callers must handle the null or empty results that follow a failure.
+/// Every method opens its own MySqlConnection to the local pongplayerdatabase, closes it when done and
+/// reports failures only through Debug.Log, so callers must handle the null, empty or false results
+/// that follow a failure.
 /// </summary>
 [System.Serializable]
 public class SaveLoadController : MonoBehaviour {
@@ -17,7 +18,7 @@ public class SaveLoadController : MonoBehaviour {
     public object mysqlDataReader;
 
     //this function saves the name of the current player along with his and opponents score and his and opponents locations.
-    public virtual void saveData (object playername, object playerscore, object enemyscore) {
+    public virtual bool saveData (object playername, object playerscore, object enemyscore) {
         //creates three different temp variables to find the opponens respective game objects.
         //the player(or opponent) indicates the bat of the player. The ball is seperate.
         GameObject playerObject = GameObject.FindGameObjectWithTag("Player").gameObject;
@@ -84,11 +85,15 @@ public class SaveLoadController : MonoBehaviour {
 				params6 =saveData.Parameters.AddWithValue("?enemyscore", enemyscore);
 				saveData.ExecuteNonQuery();
 			}
+			return true;
 		}catch(Exception er){
-			// Any failure, including a failed delete or insert, is only logged, so the caller
-			// cannot tell whether the save worked.
+			// A failed lookup or insert is logged and returns false, so the caller can tell that
+			// the save did not happen; a failed delete is only logged by deleteDaveData.
 			Debug.Log(er.ToString());
+		}finally{
+			((MySqlConnection)connection).Close();
 		}
+		return false;
 	}
 
 	/// <summary>
@@ -114,11 +119,12 @@ public class SaveLoadController : MonoBehaviour {
 			// With no saved row resultString stays null, ToString throws, and the catch makes the
 			// method return null.
 			playerStringPositions = new Array(resultString.ToString().Split(","[0]));
-			((MySqlConnection)connection).Close();
    			return playerStringPositions;
         }catch(Exception e){
             Debug.Log(e);
-        }
+        }finally{
+			((MySqlConnection)connection).Close();
+		}
 		return null;
 	}
 
@@ -142,11 +148,12 @@ public class SaveLoadController : MonoBehaviour {
             }
 			// A player with no saved row ends in the catch and a null return.
 			enemyStringPositions = new Array(resultString.ToString().Split(","[0]));
-			((MySqlConnection)connection).Close();
    			return enemyStringPositions;
         }catch(Exception e){
             Debug.Log(e);
-        }
+        }finally{
+			((MySqlConnection)connection).Close();
+		}
 		return null;
 	}
 
@@ -170,11 +177,12 @@ public class SaveLoadController : MonoBehaviour {
             }
 			// The parts are still strings, so callers must parse them before building a position.
 			ballStringPositions = new Array(resultString.ToString().Split(","[0]));
-			((MySqlConnection)connection).Close();
    			return ballStringPositions;
         }catch(Exception e){
             Debug.Log(e);
-        }
+        }finally{
+			((MySqlConnection)connection).Close();
+		}
 		return null;
 
 	}
@@ -195,22 +203,23 @@ public class SaveLoadController : MonoBehaviour {
 				scoresArray.Add( ((MySqlDataReader)mysqlDataReader)["playerScore"].ToString() );
                 scoresArray.Add( ((MySqlDataReader)mysqlDataReader)["enemyScore"].ToString() );
             }
-			((MySqlConnection)connection).Close();
    			return scoresArray;
         }catch(Exception e){
             Debug.Log(e);
-        }
+        }finally{
+			((MySqlConnection)connection).Close();
+		}
 		return null;
 
 	}
 
 	//This method checks if the player has data saved.
 	public virtual Array checkPlayerSaveData (object playername) {
+		// This local connection hides the field of the same name, so the field keeps whatever
+		// the caller set.
+		object connection = null;
 		try{
 			Array results = new Array();
-			// This local connection hides the field of the same name, so the field keeps whatever
-			// the caller set.
-			object connection = null;
 			connection = new MySqlConnection("Server=localhost;Database=pongplayerdatabase;UserID=ponguser;Password=YOUR_PASSWORD;Pooling=true");
 			((MySqlConnection)connection).Open();
 			object mysqlCommand = null;
@@ -222,18 +231,19 @@ public class SaveLoadController : MonoBehaviour {
 			while(((MySqlDataReader)mysqlCommand).Read()){
 				results.Add(((MySqlDataReader)mysqlCommand)["playerName"].ToString());
 			}
-			((MySqlConnection)connection).Close();
 			return results;
 		}catch(Exception e){
 			Debug.Log(e);
+		}finally{
+			((MySqlConnection)connection).Close();
 		}
 		return null;
 	}
 
 	//simple method to delete the players data from the database.
 	public virtual void deleteDaveData (object playername) {
+		object deleteConnection = null;
 		try{
-			object deleteConnection = null;
 			deleteConnection = new MySqlConnection("Server=localhost;Database=pongplayerdatabase;UserID=ponguser;Password=YOUR_PASSWORD;Pooling=true");
 			((MySqlConnection)deleteConnection).Open();
 			MySqlCommand mysqlCommand = null;
@@ -242,9 +252,10 @@ public class SaveLoadController : MonoBehaviour {
 			mysqlCommand.Parameters.AddWithValue("?playername", playername);
 			// Deletes every row with this name, not just one.
 			mysqlCommand.ExecuteNonQuery();
-			((MySqlConnection)deleteConnection).Close();
 		}catch(Exception e){
 			Debug.Log(e);
+		}finally{
+			((MySqlConnection)deleteConnection).Close();
 		}
 	}
 }

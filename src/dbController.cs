@@ -77,10 +77,11 @@ public class dbController : MonoBehaviour {
             while (((MySqlDataReader)mysqlDataReader).Read()) {
                 results.Add( ((MySqlDataReader)mysqlDataReader)["player_username"].ToString() + " " + ((MySqlDataReader)mysqlDataReader)["player_score"].ToString() );
             }
-			((MySqlConnection)connection).Close();
         }catch(Exception e){
             Debug.Log(e);
-        }
+        }finally{
+			((MySqlConnection)connection).Close();
+		}
     }
 
     //inserts new data into database.
@@ -101,6 +102,8 @@ public class dbController : MonoBehaviour {
 		}catch(Exception e){
 			// Failures are only logged; the getData call that follows still redraws the list.
 			Debug.Log(e.ToString());
+		}finally{
+			((MySqlConnection)connection).Close();
 		}
 	}
 }

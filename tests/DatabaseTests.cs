@@ -82,6 +82,14 @@ public class DatabaseTests
 		ball.transform.position = new Vector3(18, 0, 0);
 		host.Frame();
 		Assert.Equal(3, PlayerPrefs.GetInt("scoreOfPlayer"));
+
+		// With the saved row gone the restore leaves the game as it stands.
+		PressV();
+		Rows("delete from positions where playerName = ?name", "Restorer");
+		ball.transform.position = new Vector3(4, 0, 0);
+		string log = GameTests.Logged(PressV);
+		Assert.DoesNotContain("PlayerController.Update", log);
+		Assert.Equal(4, ball.transform.position.x);
 	}
 
 	[Fact]
@@ -94,6 +102,10 @@ public class DatabaseTests
 		Assert.Contains("| Leader 12", screens[0]);
 		Assert.DoesNotContain("Finisher", screens[0]);
 		Assert.EndsWith("| Finisher 0 | Finisher 0", screens[1]);
+
+		dbController db = new dbController();
+		db.insertData("Finisher", 0);
+		Assert.Equal(System.Data.ConnectionState.Closed, ((MySqlConnection)db.connection).State);
 	}
 
 	[Fact]
