@@ -6,7 +6,7 @@ using Array = UnityScript.Lang.Array;
 
 /// <summary>
 /// Every method opens its own MySqlConnection to the local pongplayerdatabase, closes it when done and
-/// reports failures only through Debug.Log, so callers must handle the null, empty or false results
+/// reports failures through Debug.Log, so callers must handle the null, empty or false results
 /// that follow a failure.
 /// </summary>
 [System.Serializable]
