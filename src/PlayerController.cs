@@ -35,8 +35,6 @@ public class PlayerController : MonoBehaviour
 	
 	public virtual void  Update()
 	{
-		bool savingState = true;
-		
 		// Edges are recomputed every frame so they follow the camera and screen size; the paddle
 		// band is shrunk by 6.5 at the bottom and 4 at the top.
 		leftMost = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
@@ -71,7 +69,7 @@ public class PlayerController : MonoBehaviour
 			
 			
 			BallController ballController = (BallController)(GameObject.FindGameObjectWithTag("Ball").GetComponent(typeof(BallController)));
-			if (isSaving == savingState)
+			if (isSaving)
 			{
 				// Saves under the stored player name; positions are passed by neither this call
 				// nor the restore calls.

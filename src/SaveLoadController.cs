@@ -52,37 +52,25 @@ public class SaveLoadController : MonoBehaviour {
 				MySqlCommand saveData = null;
 				// Both branches run the same insert; only the delete above differs between them.
 				saveData = new MySqlCommand ("insert into positions(playerPosition,enemyPosition,ballPosition,playerName,playerScore,enemyScore) VALUES (?playerposition,?enemyPosition,?ballPosition,?playername,?playerscore,?enemyscore)", (MySqlConnection)connection);			
-				MySqlParameter params1 = null;
-				MySqlParameter params2 = null;
-				MySqlParameter params3 = null;
-				MySqlParameter params4 = null;
-				MySqlParameter params5 = null;
-				MySqlParameter params6 = null;
-				params1 = saveData.Parameters.AddWithValue("?playerposition", playerposition);
-				params2 = saveData.Parameters.AddWithValue("?enemyPosition", enemyPosition);
-				params3 =saveData.Parameters.AddWithValue("?ballPosition", ballPosition);
-				params4 =saveData.Parameters.AddWithValue("?playername", playername);
-				params5 =saveData.Parameters.AddWithValue("?playerscore", playerscore);
+				saveData.Parameters.AddWithValue("?playerposition", playerposition);
+				saveData.Parameters.AddWithValue("?enemyPosition", enemyPosition);
+				saveData.Parameters.AddWithValue("?ballPosition", ballPosition);
+				saveData.Parameters.AddWithValue("?playername", playername);
+				saveData.Parameters.AddWithValue("?playerscore", playerscore);
 				// Scores are bound as given, so their column types decide how non-numeric objects
 				// are converted.
-				params6 =saveData.Parameters.AddWithValue("?enemyscore", enemyscore);
+				saveData.Parameters.AddWithValue("?enemyscore", enemyscore);
 				saveData.ExecuteNonQuery();
 			}else{
 				//there is no data saved then the player's data is saved without another call to delete the data.
 				MySqlCommand saveData = null;
 				saveData = new MySqlCommand ("insert into positions(playerPosition,enemyPosition,ballPosition,playerName,playerScore,enemyScore) VALUES (?playerposition,?enemyPosition,?ballPosition,?playername,?playerscore,?enemyscore)", (MySqlConnection)connection);			
-				MySqlParameter params1 = null;
-				MySqlParameter params2 = null;
-				MySqlParameter params3 = null;
-				MySqlParameter params4 = null;
-				MySqlParameter params5 = null;
-				MySqlParameter params6 = null;
-				params1 = saveData.Parameters.AddWithValue("?playerposition", playerposition);
-				params2 = saveData.Parameters.AddWithValue("?enemyPosition", enemyPosition);
-				params3 =saveData.Parameters.AddWithValue("?ballPosition", ballPosition);
-				params4 =saveData.Parameters.AddWithValue("?playername", playername);
-				params5 =saveData.Parameters.AddWithValue("?playerscore", playerscore);
-				params6 =saveData.Parameters.AddWithValue("?enemyscore", enemyscore);
+				saveData.Parameters.AddWithValue("?playerposition", playerposition);
+				saveData.Parameters.AddWithValue("?enemyPosition", enemyPosition);
+				saveData.Parameters.AddWithValue("?ballPosition", ballPosition);
+				saveData.Parameters.AddWithValue("?playername", playername);
+				saveData.Parameters.AddWithValue("?playerscore", playerscore);
+				saveData.Parameters.AddWithValue("?enemyscore", enemyscore);
 				saveData.ExecuteNonQuery();
 			}
 			return true;

@@ -93,10 +93,8 @@ public class dbController : MonoBehaviour {
 			MySqlCommand mysqlCommand = null;
 			// Every click inserts a new row, so saving twice lists the same name and score twice.
 			mysqlCommand = new MySqlCommand ("insert into players(player_username,player_score) VALUES (?playername,?playerscore)", (MySqlConnection)connection);
-			MySqlParameter params1 = null;
-			MySqlParameter params2 = null;
-			params1 = mysqlCommand.Parameters.AddWithValue("?playername", playername);
-			params2 = mysqlCommand.Parameters.AddWithValue("?playerscore", playerscore);
+			mysqlCommand.Parameters.AddWithValue("?playername", playername);
+			mysqlCommand.Parameters.AddWithValue("?playerscore", playerscore);
 			mysqlCommand.ExecuteNonQuery ();
 
 		}catch(Exception e){
