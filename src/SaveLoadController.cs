@@ -106,7 +106,7 @@ public class SaveLoadController : MonoBehaviour {
             }
 			// With no saved row resultString stays null, ToString throws, and the catch makes the
 			// method return null.
-			playerStringPositions = new Array(resultString.ToString().Split(","[0]));
+			playerStringPositions = new Array(resultString.ToString().Split(','));
    			return playerStringPositions;
         }catch(Exception e){
             Debug.Log(e);
@@ -135,7 +135,7 @@ public class SaveLoadController : MonoBehaviour {
 				resultString = ((MySqlDataReader)mysqlDataReader)["enemyPosition"];
             }
 			// A player with no saved row ends in the catch and a null return.
-			enemyStringPositions = new Array(resultString.ToString().Split(","[0]));
+			enemyStringPositions = new Array(resultString.ToString().Split(','));
    			return enemyStringPositions;
         }catch(Exception e){
             Debug.Log(e);
@@ -164,7 +164,7 @@ public class SaveLoadController : MonoBehaviour {
 				resultString = ((MySqlDataReader)mysqlDataReader)["ballPosition"];
             }
 			// The parts are still strings, so callers must parse them before building a position.
-			ballStringPositions = new Array(resultString.ToString().Split(","[0]));
+			ballStringPositions = new Array(resultString.ToString().Split(','));
    			return ballStringPositions;
         }catch(Exception e){
             Debug.Log(e);
