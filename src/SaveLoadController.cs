@@ -47,7 +47,7 @@ public class SaveLoadController : MonoBehaviour {
 			if(results.Count != 0){
 				// Removing the old rows first keeps one row per name, because the get methods read
 				// whichever row the reader returns last.
-				deleteDaveData(playername);
+				deleteSaveData(playername);
                 // the rest of the function saves the player's new data to the database.
 				MySqlCommand saveData = null;
 				// Both branches run the same insert; only the delete above differs between them.
@@ -76,7 +76,7 @@ public class SaveLoadController : MonoBehaviour {
 			return true;
 		}catch(Exception er){
 			// A failed lookup or insert is logged and returns false, so the caller can tell that
-			// the save did not happen; a failed delete is only logged by deleteDaveData.
+			// the save did not happen; a failed delete is only logged by deleteSaveData.
 			Debug.Log(er.ToString());
 		}finally{
 			((MySqlConnection)connection).Close();
@@ -210,14 +210,14 @@ public class SaveLoadController : MonoBehaviour {
 			Array results = new Array();
 			connection = new MySqlConnection("Server=localhost;Database=pongplayerdatabase;UserID=ponguser;Password=YOUR_PASSWORD;Pooling=true");
 			((MySqlConnection)connection).Open();
-			object mysqlCommand = null;
+			MySqlDataReader reader = null;
 			MySqlCommand command = null;
 			String query = "select * from pongplayerdatabase.positions where playerName = ?playername";
 			command = new MySqlCommand(query, (MySqlConnection)connection);
 			command.Parameters.AddWithValue("?playername", playername);
-            mysqlCommand = command.ExecuteReader();
-			while(((MySqlDataReader)mysqlCommand).Read()){
-				results.Add(((MySqlDataReader)mysqlCommand)["playerName"].ToString());
+            reader = command.ExecuteReader();
+			while(reader.Read()){
+				results.Add(reader["playerName"].ToString());
 			}
 			return results;
 		}catch(Exception e){
@@ -229,7 +229,7 @@ public class SaveLoadController : MonoBehaviour {
 	}
 
 	//simple method to delete the players data from the database.
-	public virtual void deleteDaveData (object playername) {
+	public virtual void deleteSaveData (object playername) {
 		object deleteConnection = null;
 		try{
 			deleteConnection = new MySqlConnection("Server=localhost;Database=pongplayerdatabase;UserID=ponguser;Password=YOUR_PASSWORD;Pooling=true");
