@@ -5,10 +5,6 @@ using System;
 public class BorderController : MonoBehaviour
 {
 	
-	public BorderController()
-	{
-	}
-	
 	public virtual void  Start()
 	{
 	}
